@@ -6,6 +6,8 @@ using UnityEngine;
 
 public class SoundEffectManager : MonoBehaviour {
 
+    public enum WhichSound { normalClick }
+
     public AudioClip[] sounds;
 
     private AudioSource curSound;
