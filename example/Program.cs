@@ -7,6 +7,7 @@
  *   wait SECONDS       run game time
  *   show [PATH]        print the active hierarchy
  *   quit
+ * After each command one more frame runs, so what it made has started before the next.
  */
 using System;
 using System.IO;
@@ -28,6 +29,7 @@ public static class Program
         {
             Console.WriteLine("> " + line);
             Console.Write(Run(line));
+            Engine.Frame();
         }
         PlayerPrefs.Save();
     }
@@ -66,7 +68,7 @@ public static class Program
     static string Click(string path)
     {
         GameObject go = Scenes.Find(path);
-        Button button = go == null ? null : go.GetComponent<Button>();
+        Button button = go == null ? null : go.GetComponentInParent<Button>();
         if (button == null || !button.Tap()) return "can't be tapped: " + path + "\n";
         Engine.Frame();
         return "";
