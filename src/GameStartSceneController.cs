@@ -93,6 +93,8 @@ public class GameStartSceneController : MonoBehaviour {
 
     void StartGameScene()
     {
+        _gameplayData._CheckPlayerPrefs();
+        _gameplayData.EnterGame();
         SceneManager.LoadScene("Scenes/MainScene");
     }
 

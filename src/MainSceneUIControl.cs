@@ -84,6 +84,7 @@ public class MainSceneUIControl : MonoBehaviour
         //越小的数扩大越多（1.7/1.8）
 
         endListAll = GetComponent<EndlistJsonToLists>().EndlistListAll;
+        saveButton.onClick.AddListener(SaveEvent);
         expparent = areaExpRect.parent.GetComponent<RectTransform>();
         widthPerTime = timeRect.rect.width / 16;
         widthPerPoint = comfortRect.rect.width / 100;

@@ -44,6 +44,7 @@ public class MainStatsCulculate : MonoBehaviour
     {
         UIController = GameObject.Find("EventSystem").GetComponent<MainSceneUIControl>();
         playerCtrl = GameObject.Find("EventSystem").GetComponent<PlayerInputControl>();
+        chatController = GameObject.Find("EventSystem").GetComponent<ChatSystem>();
         outlineManager = GameObject.Find("Main Camera").GetComponent<OutlineManager>();
         charManager = GameObject.Find("Char").GetComponent<CharacterManager>();
     }
@@ -65,6 +66,7 @@ public class MainStatsCulculate : MonoBehaviour
         curComfortValue = _gameplayData._curComfort;
         curSpriValue = _gameplayData._curSpirit;
         curTiredValue = _gameplayData._curTired;
+        curHealthValue = _gameplayData._curHealth;
         curTimeLeft = _gameplayData._curTime;
 
         LoadAreaLvList();
@@ -242,7 +244,7 @@ public class MainStatsCulculate : MonoBehaviour
             if (curChoosingArea.curAreaLv < 5)
             {
                 AreaLevelUp();
-                SaveAreaLvs(curChoosingArea.curAreaId, curChoosingArea.curAreaLv + 1, 0);
+                SaveAreaLvs(curChoosingArea.curAreaId, curChoosingArea.curAreaLv, 0);
             }
         }
         else
@@ -303,7 +305,7 @@ public class MainStatsCulculate : MonoBehaviour
     {
         _roomItemSpawnAnim.DoDestoryRoomAnimation(choosingAreaParent);
         _roomItemSpawnAnim.DoSpawnRoomAnimation(newRoom, choosingAreaParent);
-        outlineManager.CurRoomLvUp(choosingAreaParent);
+        outlineManager.CurRoomLvUp(choosingAreaParent.GetChild(choosingAreaParent.childCount - 1));
         Invoke("ShowRoomCollItem", 1);
     }
 
@@ -331,6 +333,8 @@ public class MainStatsCulculate : MonoBehaviour
         }
         GameObject.Find("Main Camera").GetComponent<MusicSwitchLogic>()
             .ChangeMusic(curSpriValue - 1);
+        chatController.GetIdleListOfCurSprit(curSpriValue);
+        chatController.GetRandomIdleMsg();
     }
 
 

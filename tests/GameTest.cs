@@ -27,6 +27,45 @@ public abstract class GameTest : IDisposable
         Engine.Reset();
     }
 
+    /// <summary>Runs host commands as the example does, one frame after each; none may fail.</summary>
+    protected static void Do(params string[] lines)
+    {
+        foreach (string line in lines)
+        {
+            string output = Program.Run(line);
+            Assert.DoesNotContain("error", output);
+            Engine.Frame();
+        }
+    }
+
+    /// <summary>From launch through the opening dialogue and the start button into MainScene.</summary>
+    protected static void EnterMainScene()
+    {
+        Program.Start();
+        Do("up", "up", "up", "up", "wait 1.5", "click GameStart/startbtn", "wait 3");
+    }
+
+    /// <summary>Touches a room (0 bedroom to 4 exercise), then selects and plays one of its options.</summary>
+    protected static void Play(int room, int optionId)
+    {
+        Vector2 at = Scenes.RoomPoints[room];
+        string option = "click MainCanvas/bottom/options/optionbg/option" + optionId;
+        Do("touch " + at.x + " " + at.y, option, option);
+    }
+
+    /// <summary>A saved round in progress, as a launch finds it.</summary>
+    protected static void SavedRound(int day)
+    {
+        _gameplayData._CheckPlayerPrefs();
+        _gameplayData.EnterGame();
+        day._ChangeCurDay();
+    }
+
+    protected static T Get<T>(string path) { return Scenes.Get<T>(path); }
+    protected static MainStatsCulculate Stats { get { return Get<MainStatsCulculate>("GlobalController"); } }
+    protected static string Shown(string path) { return Get<UnityEngine.UI.Text>(path).text; }
+    protected static bool Active(string path) { GameObject go = Scenes.Find(path); return go != null && go.activeInHierarchy; }
+
     public void Dispose()
     {
         File.Delete(prefsFile);
