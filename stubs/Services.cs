@@ -65,13 +65,16 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 
-        /// <summary>Host: makes a built object a prefab at this path; it leaves the scene.</summary>
-        public static void Register(string path, GameObject prefab)
+        /// <summary>Host: an asset at this path; a built object becomes a prefab and leaves the scene.</summary>
+        public static void Register(string path, Object asset)
         {
-            prefab.transform.SetParent(null);
-            Engine.roots.Remove(prefab);
-            prefab.isAsset = true;
-            assets[path] = prefab;
+            if (asset is GameObject prefab)
+            {
+                prefab.transform.SetParent(null);
+                Engine.roots.Remove(prefab);
+                prefab.isAsset = true;
+            }
+            assets[path] = asset;
         }
 
         public static Object Load(string path)
