@@ -71,6 +71,10 @@ public class JobTests : GameTest
         Assert.Equal("sound0", Get<AudioSource>("SoundManager").lastOneShot.name);
         Do("wait 2");
         Assert.Null(Scenes.Find("hitEffect"));
+        Do("touch 810 1400");
+        Assert.Equal(0, Get<cakeslice.Outline>("RoomContainer/bed/bedroom_1/items").color);
+        Assert.Equal(1, Get<cakeslice.Outline>("RoomContainer/tv/living_1/items").color);
+        Assert.Equal("客厅", Shown("MainCanvas/bottom/area/name"));
     }
 
     [Fact]
