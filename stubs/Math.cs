@@ -24,10 +24,10 @@ namespace UnityEngine
         public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
     }
 
+    /// <summary>Rotations are kept but not applied: nothing here is drawn.</summary>
     public struct Quaternion
     {
-        public float x, y, z, w;
-        public static readonly Quaternion identity = new Quaternion { w = 1 };
+        public static readonly Quaternion identity = new Quaternion();
     }
 
     public struct Color
