@@ -69,9 +69,9 @@ public static class Scenes
 
     static Sprite Art(string name) { return (Sprite)Resources.Load(name, typeof(Sprite)); }
 
-    static T[] Clips<T>(string prefix, int count) where T : UnityEngine.Object, new()
+    static AudioClip[] Clips(string prefix, int count)
     {
-        return Enumerable.Range(0, count).Select(i => new T { name = prefix + i }).ToArray();
+        return Enumerable.Range(0, count).Select(i => new AudioClip { name = prefix + i }).ToArray();
     }
 
     static void BuildPrefabs()
@@ -129,8 +129,8 @@ public static class Scenes
             typeof(MsgJsonToList), typeof(EndlistJsonToLists), typeof(CollectionJsonToLists));
         Make("GlobalController", typeof(MainStatsCulculate), typeof(OptionsJsonToLists), typeof(AreaLvJsonToList), typeof(ItemJsonToList));
         var music = Make("Main Camera", typeof(Camera), typeof(OutlineManager), typeof(MusicSwitchLogic), typeof(AudioSource)).GetComponent<MusicSwitchLogic>();
-        music.musics = Clips<AudioClip>("music", 5);
-        Make("SoundManager", typeof(SoundEffectManager), typeof(AudioSource)).GetComponent<SoundEffectManager>().sounds = Clips<AudioClip>("sound", 3);
+        music.musics = Clips("music", 5);
+        Make("SoundManager", typeof(SoundEffectManager), typeof(AudioSource)).GetComponent<SoundEffectManager>().sounds = Clips("sound", 3);
         Place(Make("Char", typeof(CharacterManager), typeof(Animator)), 540, 900);
         Get<CharacterManager>("Char").faceSprite = Make("Char/face", typeof(Anima2D.SpriteMeshAnimation)).GetComponent<Anima2D.SpriteMeshAnimation>();
         Hidden(Make("Char/look/nohappy", typeof(SpriteRenderer)));
@@ -173,6 +173,7 @@ public static class Scenes
         Place(Make(C + "bottom/area/exp"), 540, 420, 900, 20);
         ui.areaExpRect = (RectTransform)Make(C + "bottom/area/exp/bar", typeof(Image)).transform;
         ui.optionGroup = Make(C + "bottom/options", typeof(OptionGroup)).transform;
+        ui.optionBtn = Make(C + "bottom/optionBtn", typeof(Image), typeof(Button));
         ui.optionText = Make(C + "bottom/optionText", typeof(Text)).GetComponent<Text>();
         ui.optionTitle = Make(C + "bottom/optionTitle", typeof(Text)).GetComponent<Text>();
         ui.changeDayPanel = Hidden(Make(C + "changeDay", typeof(CanvasGroup))).GetComponent<CanvasGroup>();
@@ -197,6 +198,9 @@ public static class Scenes
         ui.endGamePnl = Place(Hidden(Make(C + "endGamePnl", typeof(Image))), 540, 960, 1080, 1920).transform;
         ui.endGameBg = Make(E + "bg", typeof(Image)).GetComponent<Image>();
         ui.endContent = Make(E + "content", typeof(Text)).GetComponent<Text>();
+        ui.endTextBg = Make(E + "textBg", typeof(Image)).GetComponent<Image>();
+        ui.endStory = Make(E + "story", typeof(Text)).GetComponent<Text>();
+        ui.endName = Make(E + "name", typeof(Text)).GetComponent<Text>();
         ui.endPage1 = Make(E + "EndPage1", typeof(Image)).GetComponent<Image>();
         ui.endPage2 = Make(E + "EndPage2", typeof(Image)).GetComponent<Image>();
         ui.endPage3 = Make(E + "EndPage3", typeof(Image)).GetComponent<Image>();
@@ -227,6 +231,7 @@ public static class Scenes
     {
         const string P = "AchievementController/panel/";
         var achievement = Get<Achievement>("AchievementController");
+        achievement.CoolFont = new Font { name = "CoolFont" };
         Place(Hidden(Make("AchievementController/panel", typeof(Image))), 540, 960, 1080, 1920);
         OnClick(P + "close", () => Find("AchievementController/panel").SetActive(false));
         OnClick(P + "showCollection", achievement.showCollection);
