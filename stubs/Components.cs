@@ -28,8 +28,7 @@ namespace UnityEngine
         public static Collider2D OverlapPoint(Vector2 point)
         {
             return Engine.AllActive().SelectMany(go => go.GetComponents().OfType<BoxCollider2D>()).FirstOrDefault(c => c.enabled
-                && System.Math.Abs(point.x - c.transform.position.x) <= c.size.x / 2
-                && System.Math.Abs(point.y - c.transform.position.y) <= c.size.y / 2);
+                && RectTransform.Contains(c.transform.position, c.size, point));
         }
     }
 

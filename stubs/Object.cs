@@ -52,7 +52,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Instantiate(original, null);
-            Transform t = copy as Transform ?? (copy as GameObject)?.transform ?? ((Component)(Object)copy).transform;
+            Transform t = copy is GameObject go ? go.transform : ((Component)(Object)copy).transform;
             t.position = position;
             t.rotation = rotation;
             return copy;
@@ -290,10 +290,12 @@ namespace UnityEngine
         public Rect rect { get { return new Rect { width = sizeDelta.x, height = sizeDelta.y }; } }
 
         /// <summary>Whether a point lies in the box of sizeDelta around this transform's position.</summary>
-        public bool Contains(Vector2 point)
+        public bool Contains(Vector2 point) { return Contains(position, sizeDelta, point); }
+
+        /// <summary>Whether a point lies in a box of this size centred on centre.</summary>
+        internal static bool Contains(Vector3 centre, Vector2 size, Vector2 point)
         {
-            Vector3 c = position;
-            return Math.Abs(point.x - c.x) <= sizeDelta.x / 2 && Math.Abs(point.y - c.y) <= sizeDelta.y / 2;
+            return Math.Abs(point.x - centre.x) <= size.x / 2 && Math.Abs(point.y - centre.y) <= size.y / 2;
         }
     }
 }
