@@ -55,6 +55,11 @@ namespace DG.Tweening
         {
             return new Tween(duration, () => { float from = getter(); return p => setter(from + (target - from) * p); });
         }
+
+        internal static Tween To(float duration, Func<Vector3> getter, Action<Vector3> setter, Vector3 target)
+        {
+            return new Tween(duration, () => { Vector3 from = getter(); return p => setter(from + (target - from) * p); });
+        }
     }
 
     public class Sequence : Tween
@@ -128,16 +133,12 @@ namespace DG.Tweening
 
         public static Tween DOMove(this Transform target, Vector3 endValue, float duration)
         {
-            return new Tween(duration, () => { Vector3 from = target.position; return p => target.position = from + (endValue - from) * p; });
+            return Tween.To(duration, () => target.position, v => target.position = v, endValue);
         }
 
         public static Tween DOSizeDelta(this RectTransform target, Vector2 endValue, float duration)
         {
-            return new Tween(duration, () =>
-            {
-                Vector2 from = target.sizeDelta;
-                return p => target.sizeDelta = new Vector2(from.x + (endValue.x - from.x) * p, from.y + (endValue.y - from.y) * p);
-            });
+            return Tween.To(duration, () => target.sizeDelta, v => target.sizeDelta = v, endValue);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace UnityEngine
                     yield return go;
         }
 
-        static IEnumerable<GameObject> Tree(GameObject go, bool activeOnly)
+        internal static IEnumerable<GameObject> Tree(GameObject go, bool activeOnly)
         {
             if (activeOnly && !go.activeSelf) yield break;
             yield return go;
@@ -86,11 +86,18 @@ namespace UnityEngine
 
         internal static void FillSerializedLists(Component c)
         {
-            for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
+            foreach (FieldInfo f in Fields(c.GetType()))
+                if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.FieldType.IsGenericType
+                    && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) == null)
+                    f.SetValue(c, Activator.CreateInstance(f.FieldType));
+        }
+
+        /// <summary>The instance fields of a component's type and its bases, below Object.</summary>
+        internal static IEnumerable<FieldInfo> Fields(Type type)
+        {
+            for (Type t = type; t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.FieldType.IsGenericType
-                        && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) == null)
-                        f.SetValue(c, Activator.CreateInstance(f.FieldType));
+                    yield return f;
         }
 
         internal static object Call(object target, string method, params object[] args)

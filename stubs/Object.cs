@@ -78,10 +78,9 @@ namespace UnityEngine
 
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
-            for (Type t = from.GetType(); t != typeof(Object); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized)
-                        f.SetValue(to, Remap(f.GetValue(from), map));
+            foreach (FieldInfo f in Engine.Fields(from.GetType()))
+                if (!f.IsNotSerialized)
+                    f.SetValue(to, Remap(f.GetValue(from), map));
         }
 
         static object Remap(object value, Dictionary<Object, Object> map)
@@ -157,16 +156,7 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>()
         {
-            var found = new List<T>();
-            if (activeInHierarchy) Collect(this, found);
-            return found.ToArray();
-        }
-
-        static void Collect<T>(GameObject go, List<T> found)
-        {
-            found.AddRange(go.components.OfType<T>());
-            foreach (Transform child in go.transform.children)
-                if (child.gameObject.activeSelf) Collect(child.gameObject, found);
+            return activeInHierarchy ? Engine.Tree(this, true).SelectMany(go => go.components.OfType<T>()).ToArray() : new T[0];
         }
 
         public T GetComponentInParent<T>()
