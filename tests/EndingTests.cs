@@ -3,13 +3,6 @@ using Xunit;
 
 public class EndingTests : GameTest
 {
-    /// <summary>The last week's time runs out and the four ending pages are shown to the summary.</summary>
-    static void PlayToSummary()
-    {
-        Do("call GlobalController MainStatsCulculate.ChangeTimeLeft 16", "wait 5");
-        for (int page = 0; page < 4; page++) Do("click MainCanvas/endGamePnl/nextend", "wait 2");
-    }
-
     [Fact]
     public void AfterAnEndingTheNextStartBeginsANewRound()
     {
@@ -22,7 +15,7 @@ public class EndingTests : GameTest
 
         Do("click MainCanvas/endGamePnl/drop", "wait 1");
         Assert.NotNull(Scenes.Find("GameStart"));
-        Do("up", "up", "up", "up", "wait 1.5", "click GameStart/startbtn", "wait 3");
+        PassStartScene();
         Assert.Equal(0, _gameplayData._curDay);
         Assert.Equal(0f, _gameplayData._curJoy);
         Assert.Equal("第0周", Shown("MainCanvas/topBar/date"));

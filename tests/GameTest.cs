@@ -42,7 +42,20 @@ public abstract class GameTest : IDisposable
     protected static void EnterMainScene()
     {
         Program.Start();
+        PassStartScene();
+    }
+
+    /// <summary>Through the opening dialogue and the start button into MainScene.</summary>
+    protected static void PassStartScene()
+    {
         Do("up", "up", "up", "up", "wait 1.5", "click GameStart/startbtn", "wait 3");
+    }
+
+    /// <summary>The last week's time runs out and the four ending pages are shown to the summary.</summary>
+    protected static void PlayToSummary()
+    {
+        Do("call GlobalController MainStatsCulculate.ChangeTimeLeft 16", "wait 5");
+        for (int page = 0; page < 4; page++) Do("click MainCanvas/endGamePnl/nextend", "wait 2");
     }
 
     /// <summary>Touches a room (0 bedroom to 4 exercise), then selects and plays one of its options.</summary>

@@ -160,8 +160,7 @@ public class RuleTests : GameTest
         PlayerPrefs.SetString("endArray", string.Join(" ", album));
         SavedRound(9);
         EnterMainScene();
-        Do("call GlobalController MainStatsCulculate.ChangeTimeLeft 16", "wait 5");
-        for (int page = 0; page < 4; page++) Do("click MainCanvas/endGamePnl/nextend", "wait 2");
+        PlayToSummary();
         Do("click MainCanvas/endGamePnl/save");
         string[] now = PlayerPrefs.GetString("endArray").Split(' ');
         Assert.Equal(after, now.Length);
