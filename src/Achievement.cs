@@ -174,6 +174,9 @@ public class Achievement : MonoBehaviour
         nextend = endingGamePnl.transform.Find("next_end").gameObject;
         prveend = endingGamePnl.transform.Find("prve_end").gameObject;
         pagenum= endingGamePnl.transform.Find("pagenum").gameObject;
+        prveend.SetActive(false);
+        nextend.SetActive(false);
+        pagenum.SetActive(false);
 
         //在的结局
         string endarraystr = PlayerPrefs.GetString("endArray");

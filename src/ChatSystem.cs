@@ -3,7 +3,7 @@
  * by mood id range, and are shown as buttons beside up to two triggered options. Sending an option
  * adds its text as a left bubble, spends 0.5 time through MainStatsCulculate on GlobalController,
  * refreshes the UI and frees its slot. 0.6 seconds later, the reply linked by msgReId is added as
- * a right bubble, and curReplyId carries that link from the send to the delayed reply.
+ * a right bubble; curReplyIds queues those links, one a send, so each delayed reply takes its own.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -28,7 +28,7 @@ public class ChatSystem : MonoBehaviour {
 	/// </summary>
 	public int[] sendMsgIdList = new int[3];  //0 for idle 1,2 for triggered
 
-	private int curReplyId;
+	private Queue<int> curReplyIds = new Queue<int> ();
 
 	private GameObject globalController;
 
@@ -183,21 +183,20 @@ public class ChatSystem : MonoBehaviour {
 	{
 		GameObject tempLeftChatBbl = GameObject.Instantiate (bblLeftPre) as GameObject;
 		SendMsg tempMsg = msgLists.sendMsgList.Find (se => se.msgId == msgId);
-		curReplyId = tempMsg.msgReId;
+		curReplyIds.Enqueue (tempMsg.msgReId);
 		tempLeftChatBbl.GetComponent<ChatBblAdaptor> ().msgStr = tempMsg.msgContent;
 		tempLeftChatBbl.transform.SetParent (chatContent);
 		tempLeftChatBbl.transform.localScale = Vector3.one;
 		globalController.GetComponent<MainStatsCulculate> ().ChangeTimeLeft (0.5f);
 		this.transform.GetComponent<MainSceneUIControl> ().RefreshAttValue ();
 		ClearSendMsg (msgId);
-		// The reply runs by name after 0.6 s and reads curReplyId at that time, so a second send
-		// before then changes which reply appears.
 		Invoke ("SendReplyMsg", 0.6f);
 	}
 
 	public void SendReplyMsg()
 	{
 		GameObject tempRightChatBbl = GameObject.Instantiate (bblRightPre) as GameObject;
+		int curReplyId = curReplyIds.Dequeue ();
 		ReplyMsg tempReplyMsg = msgLists.replyMsgList.Find (re => re.replyId == curReplyId);
 		tempRightChatBbl.GetComponent<ChatBblAdaptor> ().msgStr = tempReplyMsg.replyContent;
 		tempRightChatBbl.transform.SetParent (chatContent);

@@ -131,6 +131,7 @@ public class CollButton : MonoBehaviour
         else
         {
             ChooseColl.SetActive(false);
+            EquieBtn.SetActive(false);
             CollTitle.text = "?????";
             CollDes.text = "解锁提示: " + curAttri.collHint;
             //点击锁住的收集，显示提示文字，不显示中间的设置按钮

@@ -658,7 +658,7 @@ public class MainSceneUIControl : MonoBehaviour
                 //满了 更新状态 删掉之前的一个 加上现在的一个
                 List<string> endtpList = new List<string>(endtpArray);
 
-                endtpList.RemoveAt(19);
+                endtpList.RemoveAt(0);
                 endtpList.Add(newendstr);
 
                 endtpArray = endtpList.ToArray();

@@ -51,7 +51,8 @@ public class PlayerInputControl : MonoBehaviour
                 {
                     Vector3 touchPos = new Vector3(Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position).x, Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position).y, -10);
                     GameObject hiteffectInstance = Instantiate(hitEffect, touchPos, hitEffect.transform.rotation);
-                    if (ClickIsOverUI.Instance.IsPointerOverUIObject(Input.GetTouch(0).position))
+                    isTouching = true;
+                    if (ClickIsOverUI.Instance.IsPointerOverUIObject(Input.GetTouch(i).position))
                     {
                         print("用手机点，点到了UI");
                     }
@@ -61,7 +62,6 @@ public class PlayerInputControl : MonoBehaviour
                         if (hitcoll != null)
                         {   
                             ClickOnItem(hitcoll.transform);
-                            isTouching = true;
 
                         }
                         else print("c is null");

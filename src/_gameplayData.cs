@@ -197,8 +197,7 @@ public static class _gameplayData
 
     /// <summary>
     /// Copies every key into its field. Missing keys read as 0, so visit counts are 0 before any
-    /// round has written them. Music and sound values are not read here; those fields change only
-    /// through their setters.
+    /// round has written them.
     /// </summary>
     public static void LoadAllData()
     {
@@ -230,6 +229,9 @@ public static class _gameplayData
 		_curBedroomCount = PlayerPrefs.GetInt("CurBedroomCount");
 		_curLivingCount = PlayerPrefs.GetInt("CurLivingCount");
 		_curKitchenCount = PlayerPrefs.GetInt("CurKitchenCount");
+
+        _musicValue = PlayerPrefs.GetFloat("MusicValue");
+        _soundValue = PlayerPrefs.GetFloat("SoundValue");
 
         _gameRoundCount = PlayerPrefs.GetInt("GameRoundCount");
         _lastGameEnding = PlayerPrefs.GetInt("LastGameEnding");
@@ -432,6 +434,7 @@ public static class _gameplayData
 	{
 		int temp = PlayerPrefs.GetInt ("CurExerciseCount");
 		temp = temp + count;
+		_curExerciseCount = temp;
 		PlayerPrefs.SetInt("CurExerciseCount",temp);
 		PlayerPrefs.Save ();
 	}
@@ -440,6 +443,7 @@ public static class _gameplayData
 	{
 		int temp = PlayerPrefs.GetInt ("CurReadingCount");
 		temp = temp + count;
+		_curReadingCount = temp;
 		PlayerPrefs.SetInt("CurReadingCount",temp);
 		PlayerPrefs.Save ();
 	}
@@ -448,6 +452,7 @@ public static class _gameplayData
 	{
 		int temp = PlayerPrefs.GetInt ("CurBedroomCount");
 		temp = temp + count;
+		_curBedroomCount = temp;
 		PlayerPrefs.SetInt("CurBedroomCount",temp);
 		PlayerPrefs.Save ();
 	}
@@ -456,6 +461,7 @@ public static class _gameplayData
 	{
 		int temp = PlayerPrefs.GetInt ("CurLivingCount");
 		temp = temp + count;
+		_curLivingCount = temp;
 		PlayerPrefs.SetInt("CurLivingCount",temp);
 		PlayerPrefs.Save ();
 	}
@@ -464,6 +470,7 @@ public static class _gameplayData
 	{
 		int temp = PlayerPrefs.GetInt ("CurKitchenCount");
 		temp = temp + count;
+		_curKitchenCount = temp;
 		PlayerPrefs.SetInt("CurKitchenCount",temp);
 		PlayerPrefs.Save ();
 	}

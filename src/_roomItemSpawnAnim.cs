@@ -1,8 +1,9 @@
 /*
  * Builds and tears down rooms with a particle burst. DoDestoryRoomAnimation destroys every direct
- * child tagged Room. DoSpawnRoomAnimation instantiates the prefab named itemName from
- * Resources/Prefabs/RoomPre under parent and plays the effect on each direct child tagged
- * RoomItems. Both particle fields load the same prefab once, when the class is first used.
+ * child tagged Room and plays the effect where it stood. DoSpawnRoomAnimation instantiates the
+ * prefab named itemName from Resources/Prefabs/RoomPre under parent and plays the effect on each
+ * direct child tagged RoomItems. Both particle fields load the same prefab once, when the class is
+ * first used.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,9 +19,7 @@ public static class _roomItemSpawnAnim
         {
             if (itemTr.tag == "Room")
             {
-                // The effect is parented to the room being destroyed, so it is removed together
-                // with that room.
-                GameObject dustPrefabGO = GameObject.Instantiate(dustPrefab_des, itemTr) as GameObject;
+                GameObject dustPrefabGO = GameObject.Instantiate(dustPrefab_des, itemTr.position, itemTr.rotation) as GameObject;
                 dustPrefabGO.GetComponent<ParticleSystem>().Play();
                 GameObject.Destroy(itemTr.gameObject);
             }

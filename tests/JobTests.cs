@@ -58,8 +58,10 @@ public class JobTests : GameTest
     public void J3_TouchingARoomOutlinesItAndShowsItsOptionsButNotThroughTheUI()
     {
         EnterMainScene();
-        Do("click MainCanvas/collBtn", "touch 270 1400");
+        Do("click MainCanvas/collBtn");
+        for (int frame = 0; frame < 3; frame++) { Input.SetTouch(new Vector2(270, 1400)); Engine.Frame(); }
         Assert.Equal(0, Scenes.Find(Options).transform.childCount);
+        Assert.Single(Engine.Roots, go => go.name == "hitEffect");
         Do("click AchievementController/panel/close", "touch 270 1400");
         Assert.NotNull(Scenes.Find("hitEffect"));
         Assert.Equal(1, Get<cakeslice.Outline>("RoomContainer/bed/bedroom_1/items").color);
@@ -182,6 +184,8 @@ public class JobTests : GameTest
         Do("click " + P + "equieBtn");
         Assert.True(Get<SpriteRenderer>("RoomContainer/coll_0").enabled);
         Assert.StartsWith("1,", PlayerPrefs.GetString("collectEquieArray"));
+        Do("click " + P + "content/collitem1");
+        Assert.False(Active(P + "equieBtn"));
 
         Do("click " + P + "next_end", "click " + P + "next_end", "click " + P + "next_end");
         Assert.Equal("4/4", Shown(P + "pagenum"));
@@ -197,7 +201,7 @@ public class JobTests : GameTest
     public void J11_TheAlbumPagesOpensAnEndingLargeAndDropsIt()
     {
         const string P = "AchievementController/panel/";
-        PlayerPrefs.SetString("endArray", "00061116 01071217 02081318 03091419 04101520");
+        PlayerPrefs.SetString("endArray", "00061116 01071217 02081318 03091419 04101520 05111621");
         EnterMainScene();
         Do("click MainCanvas/collBtn", "click " + P + "showEnding");
         Assert.Equal("1/2", Shown(P + "endingGamePnl/pagenum"));
@@ -207,9 +211,10 @@ public class JobTests : GameTest
         Do("click " + P + "endingGamePnl/prve_end", "click " + P + "endingGamePnl/content/endbg1");
         Assert.Equal("将就的日子", Shown(P + "BigEndPnl/name"));
         Assert.Equal("UI/EndImage/07", Get<Image>(P + "BigEndPnl/end2").sprite.name);
-        Do("click " + P + "BigEndPnl/drop");
-        Assert.Equal("00061116 02081318 03091419 04101520", PlayerPrefs.GetString("endArray"));
+        Do("click " + P + "endingGamePnl/next_end", "click " + P + "endingGamePnl/content/endbg5", "click " + P + "BigEndPnl/drop");
+        Assert.Equal("00061116 01071217 02081318 03091419 04101520", PlayerPrefs.GetString("endArray"));
         Assert.Equal(4, Scenes.Find(P + "endingGamePnl/content").transform.childCount);
+        Assert.False(Active(P + "endingGamePnl/prve_end"));
     }
 
     [Fact]

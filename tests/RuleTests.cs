@@ -164,7 +164,7 @@ public class RuleTests : GameTest
         Do("click MainCanvas/endGamePnl/save");
         string[] now = PlayerPrefs.GetString("endArray").Split(' ');
         Assert.Equal(after, now.Length);
-        Assert.Equal(album.Take(after - 1), now.Take(after - 1));
+        Assert.Equal(album.Skip(saved + 1 - after), now.Take(after - 1));
         Assert.Equal("00061116", now.Last());
     }
 

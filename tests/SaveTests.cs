@@ -17,6 +17,7 @@ public class SaveTests : GameTest
         5._ChangeCurDay();
         _gameplayData._ChangeCurScore(42);
         _gameplayData._ChangeCurHealth(33);
+        PlayerPrefs.SetFloat("MusicValue", 0.3f);
 
         Relaunch();
         _gameplayData._CheckPlayerPrefs();
@@ -24,5 +25,6 @@ public class SaveTests : GameTest
         Assert.Equal(5, _gameplayData._curDay);
         Assert.Equal(42f, _gameplayData._curScore);
         Assert.Equal(33f, _gameplayData._curHealth);
+        Assert.Equal(0.3f, _gameplayData._musicValue);
     }
 }
