@@ -3,13 +3,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of shared/PLAN.md, where no other test covers it already.</summary>
+/// <summary>One test a job of the game, where no other test covers it already.</summary>
 public class JobTests : GameTest
 {
     const string Options = "MainCanvas/bottom/options";
 
     [Fact]
-    public void J1_TheOpeningDialogueShowsItsBubblesTitleAndStartButton()
+    public void TheOpeningDialogueShowsItsBubblesTitleAndStartButton()
     {
         Program.Start();
         Do("wait 1");
@@ -35,7 +35,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J2_TheMainSceneShowsTheSavedRound()
+    public void TheMainSceneShowsTheSavedRound()
     {
         SavedRound(3);
         _gameplayData._ChangeCurReadingLv(3, 1);
@@ -55,7 +55,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J3_TouchingARoomOutlinesItAndShowsItsOptionsButNotThroughTheUI()
+    public void TouchingARoomOutlinesItAndShowsItsOptionsButNotThroughTheUI()
     {
         EnterMainScene();
         Do("click MainCanvas/collBtn");
@@ -80,7 +80,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J4_SelectingAnOptionShowsWhatItDoesAndUnselectsTheOthers()
+    public void SelectingAnOptionShowsWhatItDoesAndUnselectsTheOthers()
     {
         EnterMainScene();
         Do("touch 270 1400", "click " + Options + "/optionbg/option1001");
@@ -98,7 +98,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J5_PlayingAnOptionChangesTheStatsAndTheThirdRepeatCostsHealth()
+    public void PlayingAnOptionChangesTheStatsAndTheThirdRepeatCostsHealth()
     {
         EnterMainScene();
         Play(0, 1001);
@@ -122,7 +122,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J7_WhenTheTimeRunsOutTheNextWeekFollowsFromTheStats()
+    public void WhenTheTimeRunsOutTheNextWeekFollowsFromTheStats()
     {
         EnterMainScene();
         Stats.ChangeJoyValue(50);
@@ -141,7 +141,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J8_ACollectibleIsAnnouncedAndPlacedWhenTheRoomLevelsAllow()
+    public void ACollectibleIsAnnouncedAndPlacedWhenTheRoomLevelsAllow()
     {
         EnterMainScene();
         Play(2, 3001);
@@ -162,7 +162,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J9_TheCollectionPagesShowsHintsAndPlacesOrUnplaces()
+    public void TheCollectionPagesShowsHintsAndPlacesOrUnplaces()
     {
         const string P = "AchievementController/panel/CollectionGamePnl/";
         EnterMainScene();
@@ -198,7 +198,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J11_TheAlbumPagesOpensAnEndingLargeAndDropsIt()
+    public void TheAlbumPagesOpensAnEndingLargeAndDropsIt()
     {
         const string P = "AchievementController/panel/";
         PlayerPrefs.SetString("endArray", "00061116 01071217 02081318 03091419 04101520 05111621");
@@ -218,7 +218,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J13_ADefaultOverwritesAKeyOfAnyType()
+    public void ADefaultOverwritesAKeyOfAnyType()
     {
         PlayerPrefs.SetInt("CurScore", 7);
         _setDataToDefault.SetDefaultStringData("CurScore", "x");
