@@ -89,10 +89,10 @@ public class Achievement : MonoBehaviour
         EquieBtn= CollectionGamePnl.transform.Find("equieBtn").gameObject;
 
         //get collection board
-        GameObject janjan = CollectionGamePnl.transform.Find("collborad").gameObject;
+        GameObject collBoard = CollectionGamePnl.transform.Find("collborad").gameObject;
       
-        CollectionTitle = janjan.transform.Find("colltitle").gameObject.GetComponent<Text>();
-        CollectionDes = janjan.transform.Find("colldes").gameObject.GetComponent<Text>();
+        CollectionTitle = collBoard.transform.Find("colltitle").gameObject.GetComponent<Text>();
+        CollectionDes = collBoard.transform.Find("colldes").gameObject.GetComponent<Text>();
 
         int totalcount = collListAll.Count;
         CollTotalPagenum = System.Math.Ceiling(totalcount / 9.0);
@@ -352,8 +352,8 @@ public class Achievement : MonoBehaviour
 
             collImageNew.SetActive(false);
 
-            int lockColl = int.Parse(_gameplayData._collectArray[collId]);
-            if (lockColl == 999)
+            int collCount = int.Parse(_gameplayData._collectArray[collId]);
+            if (collCount == 999)
             {
 
                 collImageNew.SetActive(true);
@@ -722,24 +722,24 @@ public class Achievement : MonoBehaviour
     {
         showBigEndNum = id;
         BigEndPnl.SetActive(true);
-        GameObject componObj13 = (GameObject)BigEndPnl.transform.Find("end1").gameObject;
-        Image componImg13 = componObj13.GetComponent<Image>();
+        GameObject componObj1 = (GameObject)BigEndPnl.transform.Find("end1").gameObject;
+        Image componImg1 = componObj1.GetComponent<Image>();
 
-        componImg13.sprite = Resources.Load("UI/EndImage/" + endtype.Substring(0, 2), typeof(Sprite)) as Sprite;
+        componImg1.sprite = Resources.Load("UI/EndImage/" + endtype.Substring(0, 2), typeof(Sprite)) as Sprite;
 
-        GameObject componObj23 = (GameObject)BigEndPnl.transform.Find("end2").gameObject;
-        Image componImg23 = componObj23.GetComponent<Image>();
-        componImg23.sprite = Resources.Load("UI/EndImage/" + endtype.Substring(2, 2), typeof(Sprite)) as Sprite;
-
-
-        GameObject componObj33 = (GameObject)BigEndPnl.transform.Find("end3").gameObject;
-        Image componImg33 = componObj33.GetComponent<Image>();
-        componImg33.sprite = Resources.Load("UI/EndImage/" + endtype.Substring(4, 2), typeof(Sprite)) as Sprite;
+        GameObject componObj2 = (GameObject)BigEndPnl.transform.Find("end2").gameObject;
+        Image componImg2 = componObj2.GetComponent<Image>();
+        componImg2.sprite = Resources.Load("UI/EndImage/" + endtype.Substring(2, 2), typeof(Sprite)) as Sprite;
 
 
-        GameObject componObj43 = (GameObject)BigEndPnl.transform.Find("end4").gameObject;
-        Image componImg43 = componObj43.GetComponent<Image>();
-        componImg43.sprite = Resources.Load("UI/EndImage/" + endtype.Substring(6, 2), typeof(Sprite)) as Sprite;
+        GameObject componObj3 = (GameObject)BigEndPnl.transform.Find("end3").gameObject;
+        Image componImg3 = componObj3.GetComponent<Image>();
+        componImg3.sprite = Resources.Load("UI/EndImage/" + endtype.Substring(4, 2), typeof(Sprite)) as Sprite;
+
+
+        GameObject componObj4 = (GameObject)BigEndPnl.transform.Find("end4").gameObject;
+        Image componImg4 = componObj4.GetComponent<Image>();
+        componImg4.sprite = Resources.Load("UI/EndImage/" + endtype.Substring(6, 2), typeof(Sprite)) as Sprite;
 
 
         //结局的题目

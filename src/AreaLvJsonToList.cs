@@ -53,8 +53,8 @@ public class AreaLvJsonToList : MonoBehaviour
     private void LoadAreaList()
     {
         TextAsset itemExploreJson = Resources.Load("JsonData/itemLv") as TextAsset;
-        string cmss = itemExploreJson.text;
-        m_areaLvList = JsonMapper.ToObject<List<AreaLvRaw>>(cmss);
+        string jsonText = itemExploreJson.text;
+        m_areaLvList = JsonMapper.ToObject<List<AreaLvRaw>>(jsonText);
         foreach (var t in m_areaLvList)
         {
             AreaLv self = new AreaLv();

@@ -47,8 +47,8 @@ public class CollectionJsonToLists : MonoBehaviour
     private void LoadCollDataFromJson()
     {
         TextAsset collList = Resources.Load("JsonData/collection") as TextAsset;
-        string cmss = collList.text;
-        m_CollectionList = JsonMapper.ToObject<List<CollectionAttriRaw>>(cmss);
+        string jsonText = collList.text;
+        m_CollectionList = JsonMapper.ToObject<List<CollectionAttriRaw>>(jsonText);
         foreach (var t in m_CollectionList)
         {
             CollectionAttri self = new CollectionAttri();

@@ -42,15 +42,14 @@ public class EndlistJsonToLists : MonoBehaviour
 
     void Awake()
     {
-        // Despite its name, this loader reads the ending table.
-        LoadCollDataFromJson();
+        LoadEndDataFromJson();
     }
 
-    private void LoadCollDataFromJson()
+    private void LoadEndDataFromJson()
     {
         TextAsset endList = Resources.Load("JsonData/ending") as TextAsset;
-        string cmss = endList.text;
-        m_EndlistList = JsonMapper.ToObject<List<EndlistAttriRaw>>(cmss);
+        string jsonText = endList.text;
+        m_EndlistList = JsonMapper.ToObject<List<EndlistAttriRaw>>(jsonText);
         foreach (var t in m_EndlistList)
         {
             EndlistAttri self = new EndlistAttri();

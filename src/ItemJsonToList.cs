@@ -58,8 +58,8 @@ public class ItemJsonToList : MonoBehaviour {
     private void LoadItemToOptList()
     {
         TextAsset jsonToList = Resources.Load("JsonData/itemsToOptions") as TextAsset;
-        string cmss = jsonToList.text;
-        m_itemToOptList = JsonMapper.ToObject<List<ItemToOptRaw>>(cmss);
+        string jsonText = jsonToList.text;
+        m_itemToOptList = JsonMapper.ToObject<List<ItemToOptRaw>>(jsonText);
         foreach (var t in m_itemToOptList)
         {
             ItemToOpt self = new ItemToOpt();

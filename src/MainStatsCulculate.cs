@@ -101,11 +101,11 @@ public class MainStatsCulculate : MonoBehaviour
                         area.areaLvUpExp, false);
 
                     //加载对应bedRoom
-                    GameObject bed = GameObject.Find("bed");
+                    GameObject areaParent = GameObject.Find("bed");
                     string path = "bedroom_" + area.areaLv;
                     GameObject prefab = Resources.Load
                    ("Prefabs/RoomPre/" + path) as GameObject;
-                    GameObject temp = Instantiate(prefab, bed.transform);
+                    GameObject temp = Instantiate(prefab, areaParent.transform);
 
                 }
             }
@@ -122,11 +122,11 @@ public class MainStatsCulculate : MonoBehaviour
                         _gameplayData._curLivExp,
                         area.areaLvUpExp, false);
 
-                    GameObject bed = GameObject.Find("tv");
+                    GameObject areaParent = GameObject.Find("tv");
                     string path = "living_" + area.areaLv;
                     GameObject prefab = Resources.Load
                    ("Prefabs/RoomPre/" + path) as GameObject;
-                    GameObject temp = Instantiate(prefab, bed.transform);
+                    GameObject temp = Instantiate(prefab, areaParent.transform);
                 }
             }
             else if (area.areaId == 3)
@@ -141,11 +141,11 @@ public class MainStatsCulculate : MonoBehaviour
                         _gameplayData._curReadExp,
                         area.areaLvUpExp, false);
 
-                    GameObject bed = GameObject.Find("computer");
+                    GameObject areaParent = GameObject.Find("computer");
                     string path = "reading_" + area.areaLv;
                     GameObject prefab = Resources.Load
                    ("Prefabs/RoomPre/" + path) as GameObject;
-                    GameObject temp = Instantiate(prefab, bed.transform);
+                    GameObject temp = Instantiate(prefab, areaParent.transform);
                 }
             }
             else if (area.areaId == 4)
@@ -160,11 +160,11 @@ public class MainStatsCulculate : MonoBehaviour
                         _gameplayData._curKitExp,
                         area.areaLvUpExp, false);
 
-                    GameObject bed = GameObject.Find("kitchen");
+                    GameObject areaParent = GameObject.Find("kitchen");
                     string path = "kitchen_" + area.areaLv;
                     GameObject prefab = Resources.Load
                    ("Prefabs/RoomPre/" + path) as GameObject;
-                    GameObject temp = Instantiate(prefab, bed.transform);
+                    GameObject temp = Instantiate(prefab, areaParent.transform);
                 }
             }
             else if (area.areaId == 5)
@@ -179,11 +179,11 @@ public class MainStatsCulculate : MonoBehaviour
                        _gameplayData._curExerExp,
                        area.areaLvUpExp, false);
 
-                    GameObject bed = GameObject.Find("physics");
+                    GameObject areaParent = GameObject.Find("physics");
                     string path = "exercise_" + area.areaLv;
                     GameObject prefab = Resources.Load
                    ("Prefabs/RoomPre/" + path) as GameObject;
-                    GameObject temp = Instantiate(prefab, bed.transform);
+                    GameObject temp = Instantiate(prefab, areaParent.transform);
                 }
             }
         }
@@ -533,10 +533,10 @@ public class MainStatsCulculate : MonoBehaviour
             if (repeatTime >= 2)
             {
                 print("连续选了3次以上，should - health");
-                GameObject unhappyObj = GameObject.Find("Char");
-                GameObject homeBtn = unhappyObj.transform
+                GameObject charObj = GameObject.Find("Char");
+                GameObject unhappyMark = charObj.transform
                     .Find("look/nohappy").gameObject;
-                homeBtn.SetActive(true);
+                unhappyMark.SetActive(true);
                 Invoke("hideUnhappy", 1.5f);
                 ChangeHealthValue(-1 * repeatTime);
                 UIController.RefreshAttValue();
@@ -547,19 +547,19 @@ public class MainStatsCulculate : MonoBehaviour
         {
             lastOptId = id;
             repeatTime = 0;
-            GameObject unhappyObj = GameObject.Find("Char");
-            GameObject homeBtn = unhappyObj.transform
+            GameObject charObj = GameObject.Find("Char");
+            GameObject unhappyMark = charObj.transform
                 .Find("look/nohappy").gameObject;
-            homeBtn.SetActive(false);
+            unhappyMark.SetActive(false);
         }
     }
 
     private void hideUnhappy()
     {
-        GameObject unhappyObj = GameObject.Find("Char");
-        GameObject homeBtn = unhappyObj.transform
+        GameObject charObj = GameObject.Find("Char");
+        GameObject unhappyMark = charObj.transform
             .Find("look/nohappy").gameObject;
-        homeBtn.SetActive(false);
+        unhappyMark.SetActive(false);
     }
 
 

@@ -57,8 +57,8 @@ public class MsgJsonToList : MonoBehaviour
     private void LoadSendMsgToList()
     {
         TextAsset sendMsg = Resources.Load("JsonData/chatSendMsg") as TextAsset;
-        string cmss = sendMsg.text;
-        sendMsgListRaw = JsonMapper.ToObject<List<SendMsgRaw>>(cmss);
+        string jsonText = sendMsg.text;
+        sendMsgListRaw = JsonMapper.ToObject<List<SendMsgRaw>>(jsonText);
         foreach (var t in sendMsgListRaw)
         {
             SendMsg self = new SendMsg();
@@ -76,8 +76,8 @@ public class MsgJsonToList : MonoBehaviour
     private void LoadReplyMsgToList()
     {
         TextAsset replyMsg = Resources.Load("JsonData/chatReplyMsg") as TextAsset;  
-        string cmss = replyMsg.text;
-        replyListRaw = JsonMapper.ToObject<List<ReplyMsgRaw>>(cmss);
+        string jsonText = replyMsg.text;
+        replyListRaw = JsonMapper.ToObject<List<ReplyMsgRaw>>(jsonText);
         foreach (var t in replyListRaw)
         {
             ReplyMsg self = new ReplyMsg();

@@ -131,10 +131,10 @@ public class OptionButton : MonoBehaviour
             _gameplayData.addCollNum(achieveId, curOption.unlockCount[i]);
 
 
-            int tempId = int.Parse(_gameplayData._collectArray[achieveId]);
-            if (tempId >= uiController.collListAll[achieveId].needCount && tempId < 900)
+            int collCount = int.Parse(_gameplayData._collectArray[achieveId]);
+            if (collCount >= uiController.collListAll[achieveId].needCount && collCount < 900)
             {
-                tempId = 999;
+                collCount = 999;
                 dialogBox.SetActive(true);
                 Text text = dialogBox.transform.Find("content").GetComponent<Text>();
                 text.text = "获得了<color=#FFE992FF>"
@@ -182,7 +182,7 @@ public class OptionButton : MonoBehaviour
             }
 
 
-            _gameplayData._collectArray[achieveId] = tempId.ToString();
+            _gameplayData._collectArray[achieveId] = collCount.ToString();
 
         }
         ChooseThisOpt();

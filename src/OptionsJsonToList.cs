@@ -66,8 +66,8 @@ public class OptionsJsonToLists : MonoBehaviour {
     private void LoadOptionDataFromJson()
     {
         TextAsset optionsList = Resources.Load("JsonData/options") as TextAsset;
-        string cmss = optionsList.text;
-        m_optionList = JsonMapper.ToObject<List<OptionAttriRaw>>(cmss);
+        string jsonText = optionsList.text;
+        m_optionList = JsonMapper.ToObject<List<OptionAttriRaw>>(jsonText);
         foreach (var t in m_optionList)
         {
             OptionAttri self = new OptionAttri();
