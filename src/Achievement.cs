@@ -255,9 +255,9 @@ public class Achievement : MonoBehaviour
         collbg.name = "collitem" + collId;
         RectTransform trans = collbg.AddComponent<RectTransform>();//添加RectTransform组件
 
-        trans.transform.SetParent(CollectionContent.gameObject.transform);//把自己(子类)挂在父类下面
+        trans.SetParent(CollectionContent.transform);//把自己(子类)挂在父类下面
 
-        trans.GetComponent<RectTransform>().sizeDelta = new Vector2(1.5f,1.5f);//大小
+        trans.sizeDelta = new Vector2(1.5f,1.5f);//大小
 
 
 
@@ -722,22 +722,22 @@ public class Achievement : MonoBehaviour
     {
         showBigEndNum = id;
         BigEndPnl.SetActive(true);
-        GameObject componObj1 = (GameObject)BigEndPnl.transform.Find("end1").gameObject;
+        GameObject componObj1 = BigEndPnl.transform.Find("end1").gameObject;
         Image componImg1 = componObj1.GetComponent<Image>();
 
         componImg1.sprite = Resources.Load("UI/EndImage/" + endtype.Substring(0, 2), typeof(Sprite)) as Sprite;
 
-        GameObject componObj2 = (GameObject)BigEndPnl.transform.Find("end2").gameObject;
+        GameObject componObj2 = BigEndPnl.transform.Find("end2").gameObject;
         Image componImg2 = componObj2.GetComponent<Image>();
         componImg2.sprite = Resources.Load("UI/EndImage/" + endtype.Substring(2, 2), typeof(Sprite)) as Sprite;
 
 
-        GameObject componObj3 = (GameObject)BigEndPnl.transform.Find("end3").gameObject;
+        GameObject componObj3 = BigEndPnl.transform.Find("end3").gameObject;
         Image componImg3 = componObj3.GetComponent<Image>();
         componImg3.sprite = Resources.Load("UI/EndImage/" + endtype.Substring(4, 2), typeof(Sprite)) as Sprite;
 
 
-        GameObject componObj4 = (GameObject)BigEndPnl.transform.Find("end4").gameObject;
+        GameObject componObj4 = BigEndPnl.transform.Find("end4").gameObject;
         Image componImg4 = componObj4.GetComponent<Image>();
         componImg4.sprite = Resources.Load("UI/EndImage/" + endtype.Substring(6, 2), typeof(Sprite)) as Sprite;
 
@@ -746,7 +746,7 @@ public class Achievement : MonoBehaviour
         string endstr = endListAll[int.Parse(endtype.Substring(6, 2))].endName;
 
 
-        GameObject componObjtitle = (GameObject)BigEndPnl.transform.Find("name").gameObject;
+        GameObject componObjtitle = BigEndPnl.transform.Find("name").gameObject;
         Text componText = componObjtitle.GetComponent<Text>();
 
         componText.text = endstr;

@@ -169,7 +169,7 @@ public class ChatSystem : MonoBehaviour {
 
 	public void GenerateSendMsgOptBtn(int id)
 	{
-		GameObject tempSendBtnGo = Instantiate (sendMsgOptBtnPre) as GameObject;
+		GameObject tempSendBtnGo = Instantiate (sendMsgOptBtnPre);
 			tempSendBtnGo.GetComponent<SendMsgButton>().msgId = id;
 			// id must exist in sendMsgList, since Find returns null otherwise and reading the
 			// title throws.
@@ -181,7 +181,7 @@ public class ChatSystem : MonoBehaviour {
 
 	public void SendNewMsgWithString(int msgId)
 	{
-		GameObject tempLeftChatBbl = GameObject.Instantiate (bblLeftPre) as GameObject;
+		GameObject tempLeftChatBbl = GameObject.Instantiate (bblLeftPre);
 		SendMsg tempMsg = msgLists.sendMsgList.Find (se => se.msgId == msgId);
 		curReplyIds.Enqueue (tempMsg.msgReId);
 		tempLeftChatBbl.GetComponent<ChatBblAdaptor> ().msgStr = tempMsg.msgContent;
@@ -195,7 +195,7 @@ public class ChatSystem : MonoBehaviour {
 
 	public void SendReplyMsg()
 	{
-		GameObject tempRightChatBbl = GameObject.Instantiate (bblRightPre) as GameObject;
+		GameObject tempRightChatBbl = GameObject.Instantiate (bblRightPre);
 		int curReplyId = curReplyIds.Dequeue ();
 		ReplyMsg tempReplyMsg = msgLists.replyMsgList.Find (re => re.replyId == curReplyId);
 		tempRightChatBbl.GetComponent<ChatBblAdaptor> ().msgStr = tempReplyMsg.replyContent;

@@ -76,7 +76,7 @@ public class GameStartSceneController : MonoBehaviour {
 
     void ActiveStartButten()
     {
-        startbtn.GetComponent<Button>().enabled = true;
+        startbtn.enabled = true;
         print("按钮应该可以用了呀");
     }
 

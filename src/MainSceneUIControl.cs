@@ -90,8 +90,8 @@ public class MainSceneUIControl : MonoBehaviour
         widthPerPoint = comfortRect.rect.width / 100;
         areaExpOriWidth = areaExpRect.rect.width;
         areaExpOriHeight = areaExpRect.rect.height;
-        double scaleRateTemp = System.Math.Round(1.77 / System.Math.Round((float)Screen.height / (float)Screen.width, 2), 2);
-        RoomContainer.transform.localScale = new Vector3((float)(scaleRateTemp), (float)(scaleRateTemp), 1);
+        double scaleRateTemp = System.Math.Round(1.77 / System.Math.Round((float)Screen.height / Screen.width, 2), 2);
+        RoomContainer.transform.localScale = new Vector3((float)scaleRateTemp, (float)scaleRateTemp, 1);
 
         //成就初始化
         string collecttemp = PlayerPrefs.GetString("collectArray");
@@ -320,7 +320,7 @@ public class MainSceneUIControl : MonoBehaviour
         //添加灰色icon
         Vector3 oriPos = areaExpRect.transform.position; //经验条
         float newExpx = options.Count * (expparent.rect.width / 6);
-        areaExpRect.GetComponent<RectTransform>().anchoredPosition = new Vector2(newExpx, 0);
+        areaExpRect.anchoredPosition = new Vector2(newExpx, 0);
         if (options.Count < 6)
         {
             for (int j = options.Count; j < 6; j++)

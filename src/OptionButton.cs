@@ -63,8 +63,8 @@ public class OptionButton : MonoBehaviour
             optionImg.sprite = Resources.Load("UI/options/bg2",
       typeof(Sprite)) as Sprite;
 
-            optionText.GetComponent<Text>().text = curOption.optionContent;
-            optionTitle.GetComponent<Text>().text = curOption.optionName;
+            optionText.text = curOption.optionContent;
+            optionTitle.text = curOption.optionName;
 
             isSelected = true;
             GetComponentInParent<OptionGroup>().ResetUnselectButtons(curOption.optionId);
@@ -104,8 +104,8 @@ public class OptionButton : MonoBehaviour
                 optionPlaytran = uiController.optionGroup.Find("optionbg/optionPlaybtn");
                 Destroy(optionPlaytran.gameObject);
                 //返回结果状态
-                optionText.GetComponent<Text>().text = "接下来做点什么好呢..？";
-                optionTitle.GetComponent<Text>().text = " ";
+                optionText.text = "接下来做点什么好呢..？";
+                optionTitle.text = " ";
                 optionImg.sprite = Resources.Load
           ("UI/options/bg", typeof(Sprite)) as Sprite;
             }
@@ -192,7 +192,7 @@ public class OptionButton : MonoBehaviour
 
     private void cleanChoose()
     {
-        Transform optG = uiController.GetComponent<MainSceneUIControl>().optionGroup;
+        Transform optG = uiController.optionGroup;
         for (int i = 0; i < optG.childCount; i++)
         {
             GameObject obj = optG.GetChild(i).gameObject;

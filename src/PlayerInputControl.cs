@@ -22,10 +22,10 @@ public class PlayerInputControl : MonoBehaviour
         statsManager = GameObject.Find("GlobalController").GetComponent<MainStatsCulculate>();
         UIController = GameObject.Find("EventSystem").GetComponent<MainSceneUIControl>();
 
-        EventTrigger trigger = GameObject.Find("RoomContainer").transform.gameObject.GetComponent<EventTrigger>(); 
+        EventTrigger trigger = GameObject.Find("RoomContainer").GetComponent<EventTrigger>(); 
         if (trigger == null)
         {
-            trigger = GameObject.Find("RoomContainer").transform.gameObject.AddComponent<EventTrigger>();
+            trigger = GameObject.Find("RoomContainer").AddComponent<EventTrigger>();
         }
     }
 

@@ -19,7 +19,7 @@ public static class _roomItemSpawnAnim
         {
             if (itemTr.tag == "Room")
             {
-                GameObject dustPrefabGO = GameObject.Instantiate(dustPrefab_des, itemTr.position, itemTr.rotation) as GameObject;
+                GameObject dustPrefabGO = GameObject.Instantiate(dustPrefab_des, itemTr.position, itemTr.rotation);
                 dustPrefabGO.GetComponent<ParticleSystem>().Play();
                 GameObject.Destroy(itemTr.gameObject);
             }
@@ -30,12 +30,12 @@ public static class _roomItemSpawnAnim
     {
         Debug.Log("itemName" + itemName);
         GameObject wardrobe = Resources.Load("Prefabs/RoomPre/" + itemName) as GameObject;
-        GameObject wardrobeGo = GameObject.Instantiate(wardrobe, parent) as GameObject;
+        GameObject wardrobeGo = GameObject.Instantiate(wardrobe, parent);
         foreach (Transform item in wardrobeGo.transform)
         {
             if (item.tag == "RoomItems")
             {
-                GameObject dustPrefabGO = GameObject.Instantiate(dustPrefab, item.transform.position, item.transform.rotation) as GameObject;
+                GameObject dustPrefabGO = GameObject.Instantiate(dustPrefab, item.transform.position, item.transform.rotation);
                 dustPrefabGO.transform.SetParent(item);
                 dustPrefabGO.transform.localScale = Vector3.one;
                 dustPrefabGO.GetComponent<ParticleSystem>().Play();
