@@ -613,10 +613,9 @@ public class Achievement : MonoBehaviour
 
         GameObject endbg = new GameObject();
         endbg.name = "endbg" + id;
-        RectTransform trans = endbg.AddComponent<RectTransform>();//添加RectTransform组件
+        endbg.AddComponent<RectTransform>();//添加RectTransform组件
         endbg.GetComponent<RectTransform>().SetParent(endingGameContent.transform);//把自己(子类)挂在父类下面
 
-        Vector3 t_offsetPosition = new Vector3(-1.2f, 1.9f, 0); //设置初始偏移位置
 
 
         float rectposx =0f;

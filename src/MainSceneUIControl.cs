@@ -94,7 +94,6 @@ public class MainSceneUIControl : MonoBehaviour
         RoomContainer.transform.localScale = new Vector3((float)scaleRateTemp, (float)scaleRateTemp, 1);
 
         //成就初始化
-        string collecttemp = PlayerPrefs.GetString("collectArray");
         collListAll = GetComponent<CollectionJsonToLists>().CollectionListAll;
         if (_gameplayData._haveNewColl == 1)
         {
@@ -318,7 +317,6 @@ public class MainSceneUIControl : MonoBehaviour
             index++;
         }
         //添加灰色icon
-        Vector3 oriPos = areaExpRect.transform.position; //经验条
         float newExpx = options.Count * (expparent.rect.width / 6);
         areaExpRect.anchoredPosition = new Vector2(newExpx, 0);
         if (options.Count < 6)
@@ -379,16 +377,12 @@ public class MainSceneUIControl : MonoBehaviour
     {
         //一次房间位置切换之后显示名字
         Vector3 oriPos = roomNameBox.transform.position;
-        Vector3 t = oriPos;
-        float defaultTempX = oriPos.x;
-        float defaultTempY = oriPos.y;
-        float tempZ = oriPos.z;
-        float tempX = (float)(defaultTempX - System.Math.Abs(defaultTempX * 0.5));
-        Vector3 tempPos = new Vector3(tempX, defaultTempY, tempZ);
+        float tempX = (float)(oriPos.x - System.Math.Abs(oriPos.x * 0.5));
+        Vector3 tempPos = new Vector3(tempX, oriPos.y, oriPos.z);
 
         roomNameBox.SetActive(true);
         roomNameBox.transform.position = tempPos;
-        roomNameBox.transform.DOMove(t, 1);
+        roomNameBox.transform.DOMove(oriPos, 1);
     }
 
     public void PlayEnding()
@@ -449,14 +443,12 @@ public class MainSceneUIControl : MonoBehaviour
         print("exp " + PlayerPrefs.GetInt("CurExerciseCount") + " read " + PlayerPrefs.GetInt("CurReadingCount") + " bed " + PlayerPrefs.GetInt("CurBedroomCount") + " live " + PlayerPrefs.GetInt("CurLivingCount") + " kit " + PlayerPrefs.GetInt("CurKitchenCount"));
         int[] count = { PlayerPrefs.GetInt("CurBedroomCount"), PlayerPrefs.GetInt("CurLivingCount"), PlayerPrefs.GetInt("CurReadingCount"), PlayerPrefs.GetInt("CurKitchenCount"), PlayerPrefs.GetInt("CurExerciseCount") };
         print(count);
-        int max = count[0];
         int maxLock = 0;
 
         for (int i = 1; i <= 4; i++)
         {
             if (count[i] > count[maxLock])
             {
-                max = count[i];
                 maxLock = i;
             }
         }
@@ -472,7 +464,7 @@ public class MainSceneUIControl : MonoBehaviour
         }
 
         endPage2.sprite = Resources.Load("UI/EndImage/" + regionEnd, typeof(Sprite)) as Sprite;
-        endgameids[1] = regionEnd.ToString();
+        endgameids[1] = regionEnd;
 
         //最后总分数结局
         float curScore = PlayerPrefs.GetFloat("CurScore");
@@ -507,14 +499,12 @@ public class MainSceneUIControl : MonoBehaviour
             _gameplayData._curSpiritArray[2] + " " +
             _gameplayData._curSpiritArray[3] + " " +
             _gameplayData._curSpiritArray[4]);
-        max = _gameplayData._curSpiritArray[0];
         maxLock = 0;
 
         for (int i = 1; i <= 4; i++)
         {
             if (_gameplayData._curSpiritArray[i] > _gameplayData._curSpiritArray[maxLock])
             {
-                max = _gameplayData._curSpiritArray[i];
                 maxLock = i;
             }
         }
@@ -646,10 +636,10 @@ public class MainSceneUIControl : MonoBehaviour
     {
         print("save");
         string endstr = PlayerPrefs.GetString("endArray");
-        string newendstr = (endgameids[0]).ToString()
-            + (endgameids[1]).ToString()
-            + (endgameids[2]).ToString()
-            + (endgameids[3]).ToString();
+        string newendstr = endgameids[0]
+            + endgameids[1]
+            + endgameids[2]
+            + endgameids[3];
         string[] endtpArray = endstr.Split(' ');
         if (endstr.Length > 0)
         {
@@ -661,7 +651,6 @@ public class MainSceneUIControl : MonoBehaviour
                 endtpList.RemoveAt(0);
                 endtpList.Add(newendstr);
 
-                endtpArray = endtpList.ToArray();
                 string strNew = string.Join(" ", endtpList.ToArray());
                 PlayerPrefs.SetString("endArray", strNew);
             }

@@ -105,7 +105,7 @@ public class MainStatsCulculate : MonoBehaviour
                     string path = "bedroom_" + area.areaLv;
                     GameObject prefab = Resources.Load
                    ("Prefabs/RoomPre/" + path) as GameObject;
-                    GameObject temp = Instantiate(prefab, areaParent.transform);
+                    Instantiate(prefab, areaParent.transform);
 
                 }
             }
@@ -126,7 +126,7 @@ public class MainStatsCulculate : MonoBehaviour
                     string path = "living_" + area.areaLv;
                     GameObject prefab = Resources.Load
                    ("Prefabs/RoomPre/" + path) as GameObject;
-                    GameObject temp = Instantiate(prefab, areaParent.transform);
+                    Instantiate(prefab, areaParent.transform);
                 }
             }
             else if (area.areaId == 3)
@@ -145,7 +145,7 @@ public class MainStatsCulculate : MonoBehaviour
                     string path = "reading_" + area.areaLv;
                     GameObject prefab = Resources.Load
                    ("Prefabs/RoomPre/" + path) as GameObject;
-                    GameObject temp = Instantiate(prefab, areaParent.transform);
+                    Instantiate(prefab, areaParent.transform);
                 }
             }
             else if (area.areaId == 4)
@@ -164,7 +164,7 @@ public class MainStatsCulculate : MonoBehaviour
                     string path = "kitchen_" + area.areaLv;
                     GameObject prefab = Resources.Load
                    ("Prefabs/RoomPre/" + path) as GameObject;
-                    GameObject temp = Instantiate(prefab, areaParent.transform);
+                    Instantiate(prefab, areaParent.transform);
                 }
             }
             else if (area.areaId == 5)
@@ -183,7 +183,7 @@ public class MainStatsCulculate : MonoBehaviour
                     string path = "exercise_" + area.areaLv;
                     GameObject prefab = Resources.Load
                    ("Prefabs/RoomPre/" + path) as GameObject;
-                    GameObject temp = Instantiate(prefab, areaParent.transform);
+                    Instantiate(prefab, areaParent.transform);
                 }
             }
         }

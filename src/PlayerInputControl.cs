@@ -50,7 +50,7 @@ public class PlayerInputControl : MonoBehaviour
                 if (!isTouching)
                 {
                     Vector3 touchPos = new Vector3(Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position).x, Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position).y, -10);
-                    GameObject hiteffectInstance = Instantiate(hitEffect, touchPos, hitEffect.transform.rotation);
+                    Instantiate(hitEffect, touchPos, hitEffect.transform.rotation);
                     isTouching = true;
                     if (ClickIsOverUI.Instance.IsPointerOverUIObject(Input.GetTouch(i).position))
                     {

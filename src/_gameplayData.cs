@@ -262,10 +262,8 @@ public static class _gameplayData
             string[] tempStringArray2 = new string[36];
             for (int i = 0; i <= tempStringArray.Length - 1; i++)
             {
-                string temp = "0";
-                string temp2 = "0";
-                tempStringArray2[i] = temp2.ToString();
-                tempStringArray[i] = temp.ToString();
+                tempStringArray2[i] = "0";
+                tempStringArray[i] = "0";
             }
             Debug.Log(tempStringArray);
 
