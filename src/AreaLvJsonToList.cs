@@ -52,8 +52,8 @@ public class AreaLvJsonToList : MonoBehaviour
 
     private void LoadAreaList()
     {
-        TextAsset itemExploreJson = Resources.Load("JsonData/itemLv") as TextAsset;
-        string jsonText = itemExploreJson.text;
+        TextAsset itemLvJson = Resources.Load("JsonData/itemLv") as TextAsset;
+        string jsonText = itemLvJson.text;
         m_areaLvList = JsonMapper.ToObject<List<AreaLvRaw>>(jsonText);
         foreach (var t in m_areaLvList)
         {

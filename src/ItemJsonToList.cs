@@ -57,8 +57,8 @@ public class ItemJsonToList : MonoBehaviour {
 
     private void LoadItemToOptList()
     {
-        TextAsset jsonToList = Resources.Load("JsonData/itemsToOptions") as TextAsset;
-        string jsonText = jsonToList.text;
+        TextAsset itemsJson = Resources.Load("JsonData/itemsToOptions") as TextAsset;
+        string jsonText = itemsJson.text;
         m_itemToOptList = JsonMapper.ToObject<List<ItemToOptRaw>>(jsonText);
         foreach (var t in m_itemToOptList)
         {

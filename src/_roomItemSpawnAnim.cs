@@ -29,9 +29,9 @@ public static class _roomItemSpawnAnim
     public static void DoSpawnRoomAnimation(this  string itemName, Transform parent)
     {
         Debug.Log("itemName" + itemName);
-        GameObject wardrobe = Resources.Load("Prefabs/RoomPre/" + itemName) as GameObject;
-        GameObject wardrobeGo = GameObject.Instantiate(wardrobe, parent);
-        foreach (Transform item in wardrobeGo.transform)
+        GameObject roomPrefab = Resources.Load("Prefabs/RoomPre/" + itemName) as GameObject;
+        GameObject roomGo = GameObject.Instantiate(roomPrefab, parent);
+        foreach (Transform item in roomGo.transform)
         {
             if (item.tag == "RoomItems")
             {
